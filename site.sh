@@ -17,6 +17,6 @@ http { access_log off; client_body_buffer_size 1m;
 CONF
 fastcgi-mono-server4 /applications=/:$site /socket=tcp:127.0.0.1:9000 > $T/mono.log 2>&1 &
 MONO=$!
-trap 'kill $MONO; nginx -c $T/nginx.conf -s stop' EXIT
+trap 'kill $MONO; nginx -c $T/nginx.conf -s stop; rm -rf $T' EXIT
 nginx -c $T/nginx.conf
 if [ "$1" = test ]; then mcs -nologo -out:$T/Tests.exe tests/Tests.cs && mono $T/Tests.exe $site; else wait; fi

@@ -88,7 +88,7 @@ class Tests : WebClient
             bool blnStep1 = t.strPage.Contains("PAN:") && !t.strPage.Contains("Please enter Secret Answer");
             t.Post("txtparam1=01/01/1980", "txtparam2=ABCDE1234F", "ddlSecretQuest=What is your pet's name?", "txtSecretAns=tommy", "chkPwd=on", "hidMACAdress=00-1A-2B-3C-4D-5E", "btnSubmit=Submit");
             string strPwd = Regex.Match(t.strPage, "new Password is (\\w+)").Groups[1].Value;
-            return blnStep1 && strPwd != "" && Accounts().Contains("|USER1|" + strPwd + "|482913|") && Accounts().Contains("|00-1A-2B-3C-4D-5E");
+            return blnStep1 && !Accounts().Contains("Pass1234") && Accounts().Contains("|USER1|" + strPwd + "|482913|") && Accounts().Contains("|00-1A-2B-3C-4D-5E");
         });
         Run("unknown user, wrong answer, no option ticked: refused, nothing saved", () =>
         {
