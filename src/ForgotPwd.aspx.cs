@@ -13,6 +13,7 @@ public partial class ForgotPwd : FT.BasePage
     protected string strJpegImagePath;
     protected FTBLMsg objFTBLMsg = new FTBLMsg();
     FTBLForgotPwd objFTBLForgotPwd = new FTBLForgotPwd();
+    string[] arrParams; // the account's verification items, found by a valid step-1 Submit
 
     string strMemberId { get { return strExchangePlazaStatus == "ON" ? txtMemberID.Value.Trim().ToUpper() : null; } }
     string strUserId { get { return txtClientID.Value.Trim().ToUpper(); } }
@@ -68,7 +69,7 @@ public partial class ForgotPwd : FT.BasePage
         colItems[hidparam2.Value] = txtparam2.Value.Trim();
         colItems[hidparam3.Value] = txtparam3.Value.Trim();
         string strMsgId = ConfigManager.CAPTCHA && !blnCaptchaOk ? "71"
-            : !blnStep2 ? (objFTBLForgotPwd.GetParams(strMemberId, strUserId) == null ? "72" : null)
+            : !blnStep2 ? ((arrParams = objFTBLForgotPwd.GetParams(strMemberId, strUserId)) == null ? "72" : null)
             : objFTBLForgotPwd.Verify(strMemberId, strUserId, colItems, ddlSecretQuest.Value, txtSecretAns.Value) ? null : "73";
         csvForgotPwd.ErrorMessage = strMsgId == null ? "" : Msg(strMsgId);
         args.IsValid = strMsgId == null;
@@ -92,7 +93,6 @@ public partial class ForgotPwd : FT.BasePage
             SuccessDiv.Style["display"] = "block";
             return;
         }
-        string[] arrParams = objFTBLForgotPwd.GetParams(strMemberId, strUserId);
         int n = arrParams.Length;
         divparam1.Visible = n > 0;
         divparam2.Visible = n > 1;
