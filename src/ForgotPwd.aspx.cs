@@ -42,10 +42,11 @@ public partial class ForgotPwd : FT.BasePage
     {
         using (Bitmap bmp = new Bitmap(110, 36))
         using (Graphics g = Graphics.FromImage(bmp))
+        using (Font font = new Font(FontFamily.GenericSansSerif, 18))
         using (MemoryStream ms = new MemoryStream())
         {
             g.Clear(Color.White);
-            g.DrawString((string)Session["Captcha"], new Font(FontFamily.GenericSansSerif, 18), Brushes.Black, 6, 4);
+            g.DrawString((string)Session["Captcha"], font, Brushes.Black, 6, 4);
             bmp.Save(ms, ImageFormat.Jpeg);
             Response.ContentType = "image/jpeg";
             Response.BinaryWrite(ms.ToArray());
